@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class s_TimeUI : MonoBehaviour {
+
+	private Text timeText;
+	private string timeString;
+	private float time;
+
+	private float startTime;
+
+	void Start () {
+		timeText = GetComponent<Text> ();
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		// Time.time counts from game start, so the clock carries on across scene loads.
+		time = Time.time;
+
+		int minutes = (int)(time / 60f);
+		int seconds = (int)(time % 60f);
+		int fraction = (int)(time * 100f % 100f);
+
+		// For example, 125.4 seconds shows as 02:05.
+		timeString = string.Format ("{0:00}:{1:00}", minutes, seconds); 
+		timeText.text = timeString;
+	}
+}
