@@ -29,6 +29,12 @@ public class Jobs
 	static bool Usable (string name) { return Find (name).GetComponent<Button> ().interactable; }
 	static void Press (string key, int times) { for (int i = 0; i < times; i++) Game.Do ("press " + key); }
 
+	// A clone of one of the level's prefabs, as the scripts make them.
+	static GameObject Spawn (string prefab, float x, float z)
+	{
+		return (GameObject)Object.Instantiate (Engine.objects.First (o => o.name == prefab), new Vector3 (x, 0f, z), Quaternion.identity);
+	}
+
 	[Fact]
 	public void MenuPlayLoadsTheLevelAndQuitEnds ()
 	{
@@ -104,9 +110,8 @@ public class Jobs
 		Play ();
 		Game.Do ("wait 0.1");
 		Assert.Equal ("0", Text ("GolemText"));
-		var golem = Engine.objects.First (o => o.name == "Golem");
-		Object.Instantiate (golem, Vector3.zero, Quaternion.identity);
-		Object.Instantiate (golem, Vector3.zero, Quaternion.identity);
+		Spawn ("Golem", 0f, 0f);
+		Spawn ("Golem", 0f, 0f);
 		Game.Do ("wait 1");
 		Assert.Equal ("0", Text ("GolemText"));
 		Game.Do ("wait 1");
@@ -141,5 +146,88 @@ public class Jobs
 		Assert.False (Usable ("HasteButton"));
 		Game.Do ("wait 0.2");
 		Assert.True (Usable ("HasteButton"));
+	}
+
+	[Fact]
+	public void SummonsPayChaosAndStopAtTheLimits ()
+	{
+		Play (testing: true);
+		Game.Do ("wait 2.1");
+		float chaos = s_chaosBar.chaos;
+		Game.Do ("click GolemButton");
+		Assert.Equal (chaos - 20.02f, s_chaosBar.chaos, 2);
+		Assert.Equal ("1", Text ("GolemText"));
+		Assert.True (Vector3.Distance (Find ("Golem(Clone)").transform.position, Find ("SummonPosition").transform.position) < 0.1f);
+		for (int i = 0; i < 9; i++)
+			Spawn ("Golem", 0f, -3f);
+		Press ("Z", 4);
+		Game.Do ("wait 2.1");
+		chaos = s_chaosBar.chaos;
+		Game.Do ("click GolemButton");
+		Assert.Equal (chaos - 0.02f, s_chaosBar.chaos, 2);
+		Assert.Equal ("10", Text ("GolemText"));
+
+		Press ("Z", 4);
+		Game.Do ("click DragonButton");
+		Assert.Equal ("1", Text ("DragonText"));
+		Press ("Z", 12);
+		Game.Do ("wait 2.1");
+		chaos = s_chaosBar.chaos;
+		Game.Do ("click DragonButton");
+		Assert.Equal (chaos - 0.02f, s_chaosBar.chaos, 2);
+		Assert.Single (GameObject.FindGameObjectsWithTag ("Monster"), o => o.name == "Dragon(Clone)");
+	}
+
+	[Fact]
+	public void ExplosionRemovesNearHumansWithoutReward ()
+	{
+		Play ();
+		Game.Do ("wait 2.1");
+		var near = Spawn ("Knight", 5f, 0f);
+		var far = Spawn ("Villager", 0f, 15f);
+		float chaos = s_chaosBar.chaos;
+		Game.Do ("click ExplosionButton");
+		Assert.True (near == null);
+		Assert.False (far == null);
+		Assert.Null (Find ("RisingSkeleton(Clone)"));
+		Assert.Equal (chaos - 15.02f, s_chaosBar.chaos, 2);
+		Assert.Equal (Find ("Player").transform.position, Find ("ExplosionFX(Clone)").transform.position);
+	}
+
+	[Fact]
+	public void UndeadRaisesSkeletonsFromNearHumans ()
+	{
+		Play ();
+		Game.Do ("wait 2.1");
+		var near = Spawn ("Villager", 5f, 0f);
+		var far = Spawn ("Villager", 0f, 15f);
+		float chaos = s_chaosBar.chaos;
+		Game.Do ("click UndeadButton");
+		Assert.True (near == null);
+		Assert.False (far == null);
+		Assert.Equal (chaos - 10.02f, s_chaosBar.chaos, 2);
+		Assert.Equal (new Vector3 (5f, 0f, 0f), Find ("RisingSkeleton(Clone)").transform.position);
+		Assert.Null (Find ("Skeleton(Clone)"));
+		Game.Do ("wait 0.3");
+		Assert.NotNull (Find ("Skeleton(Clone)"));
+	}
+
+	[Fact]
+	public void HasteSpeedsThePlayerAndLocksSpellsForFiveSeconds ()
+	{
+		Play ();
+		Game.Do ("wait 2.1");
+		var move = Find ("Player").GetComponent<s_playerMove> ();
+		Game.Do ("click HasteButton");
+		Assert.Equal (9f, move.moveSpeed);
+		var villager = Spawn ("Villager", 5f, 0f);
+		float chaos = s_chaosBar.chaos;
+		Game.Do ("click ExplosionButton");
+		Assert.False (villager == null);
+		Assert.Equal (chaos - 0.02f, s_chaosBar.chaos, 2);
+		Game.Do ("wait 4.9");
+		Assert.Equal (9f, move.moveSpeed);
+		Game.Do ("wait 0.2");
+		Assert.Equal (6f, move.moveSpeed);
 	}
 }
