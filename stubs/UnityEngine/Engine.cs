@@ -190,7 +190,7 @@ namespace UnityEngine
 
 		internal class Routine { public MonoBehaviour owner; public IEnumerator body; public float at; }
 
-		internal static IEnumerable<GameObject> Live { get { return objects.Where (o => o.activeSelf && !o.destroyed); } }
+		internal static IEnumerable<GameObject> Live { get { return objects.Where (o => o.activeSelf); } }
 		static List<T> All<T> () { return Live.SelectMany (o => o.components).OfType<T> ().ToList (); }
 
 		// Builds the named scene in place of the current one.
