@@ -76,21 +76,19 @@ public static class Game
 			text.Append (o.name + "  " + o.tag + "  " + o.transform.position);
 			if (!o.transform.rotation.Equals (Quaternion.identity))
 				text.Append ("  rotation " + o.transform.rotation.eulerAngles);
-			var unit = o.GetComponent<s_unit> ();
-			if (unit != null)
+			if (o.GetComponent<s_unit> () is s_unit unit)
 				text.Append ("  HP " + unit.HP);
-			if (o.GetComponent<Text> () != null)
-				text.Append ("  text '" + o.GetComponent<Text> ().text + "'");
-			if (o.GetComponent<Slider> () != null)
-				text.Append (FormattableString.Invariant ($"  value {o.GetComponent<Slider> ().value:F2}"));
-			if (o.GetComponent<Button> () != null)
-				text.Append (o.GetComponent<Button> ().interactable ? "  button on" : "  button off");
-			if (o.GetComponent<Collider> () != null)
-				text.Append (o.GetComponent<Collider> ().enabled ? "  collider on" : "  collider off");
-			if (o.GetComponent<AudioSource> () != null)
-				text.Append (o.GetComponent<AudioSource> ().isPlaying ? "  playing" : "  silent");
-			var animator = o.GetComponent<Animator> ();
-			if (animator != null && animator.values != null)
+			if (o.GetComponent<Text> () is Text label)
+				text.Append ("  text '" + label.text + "'");
+			if (o.GetComponent<Slider> () is Slider slider)
+				text.Append (FormattableString.Invariant ($"  value {slider.value:F2}"));
+			if (o.GetComponent<Button> () is Button button)
+				text.Append (button.interactable ? "  button on" : "  button off");
+			if (o.GetComponent<Collider> () is Collider collider)
+				text.Append (collider.enabled ? "  collider on" : "  collider off");
+			if (o.GetComponent<AudioSource> () is AudioSource audio)
+				text.Append (audio.isPlaying ? "  playing" : "  silent");
+			if (o.GetComponent<Animator> () is Animator animator && animator.values != null)
 				text.Append ("  " + string.Join (" ", animator.values.Select (v => v.Key + "=" + v.Value)));
 			text.Append ('\n');
 		}
