@@ -251,12 +251,16 @@ namespace UnityEngine
 					touching.Add ((a, b));
 					if (contacts.Contains ((a, b)))
 						continue;
-					foreach (var s in a.gameObject.components.OfType<Behaviour> ().ToList ())
-						Send (s, "OnCollisionEnter", new Collision { transform = b.transform });
-					foreach (var s in b.gameObject.components.OfType<Behaviour> ().ToList ())
-						Send (s, "OnCollisionEnter", new Collision { transform = a.transform });
+					Collide (a, b);
+					Collide (b, a);
 				}
 			contacts = touching;
+		}
+
+		static void Collide (Collider self, Collider other)
+		{
+			foreach (var s in self.gameObject.components.OfType<Behaviour> ().ToList ())
+				Send (s, "OnCollisionEnter", new Collision { transform = other.transform });
 		}
 
 		static void Remove (GameObject o)
