@@ -169,7 +169,7 @@ public class s_Special : MonoBehaviour {
 		if (locked == false) 
 		{
 			s_chaosBar.chaos -= explosionCost;
-			Instantiate(obj_ExplosionFX, obj_player.transform.position, obj_UndeadFX.transform.rotation);
+			Instantiate(obj_ExplosionFX, obj_player.transform.position, obj_ExplosionFX.transform.rotation);
 			Collider[] _humanEnemies = new Collider[1];
 			_humanEnemies = Physics.OverlapSphere (obj_player.transform.position, 10);
 			

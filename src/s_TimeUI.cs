@@ -11,13 +11,14 @@ public class s_TimeUI : MonoBehaviour {
 
 	void Start () {
 		timeText = GetComponent<Text> ();
+		startTime = Time.time;
 	}
 	
 	// Update is called once per frame
 	void Update () 
 	{
-		// Time.time counts from game start, so the clock carries on across scene loads.
-		time = Time.time;
+		// Time.time counts from game start; less startTime, the clock counts from this level's start.
+		time = Time.time - startTime;
 
 		int minutes = (int)(time / 60f);
 		int seconds = (int)(time % 60f);

@@ -123,9 +123,11 @@ public class Jobs
 	[Fact]
 	public void ClockShowsMinutesAndSeconds ()
 	{
-		Play ();
-		Game.Do ("wait 1");
-		Assert.Equal ($"{(int)(Time.time / 60):00}:{(int)(Time.time % 60):00}", Text ("Clock"));
+		Start ();
+		Game.Do ("wait 2");
+		Game.Do ("click Play");
+		Game.Do ("wait 1.1");
+		Assert.Equal ("00:01", Text ("Clock"));
 	}
 
 	[Fact]
