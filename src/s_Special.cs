@@ -135,8 +135,7 @@ public class s_Special : MonoBehaviour {
 		{
 			s_chaosBar.chaos -= undeadCost;
 			Instantiate(obj_UndeadFX, obj_player.transform.position, obj_UndeadFX.transform.rotation);
-			Collider[] _humanEnemies = new Collider[1];
-			_humanEnemies = Physics.OverlapSphere (obj_player.transform.position, 10);
+			Collider[] _humanEnemies = Physics.OverlapSphere (obj_player.transform.position, 10);
 			
 			int myHumanEnemiescount = 0;
 			for (int i = 0; i < _humanEnemies.Length; i++) {
@@ -170,8 +169,7 @@ public class s_Special : MonoBehaviour {
 		{
 			s_chaosBar.chaos -= explosionCost;
 			Instantiate(obj_ExplosionFX, obj_player.transform.position, obj_ExplosionFX.transform.rotation);
-			Collider[] _humanEnemies = new Collider[1];
-			_humanEnemies = Physics.OverlapSphere (obj_player.transform.position, 10);
+			Collider[] _humanEnemies = Physics.OverlapSphere (obj_player.transform.position, 10);
 			
 			int myHumanEnemiescount = 0;
 			for (int i = 0; i < _humanEnemies.Length; i++) {

@@ -22,7 +22,6 @@ public class s_TimeUI : MonoBehaviour {
 
 		int minutes = (int)(time / 60f);
 		int seconds = (int)(time % 60f);
-		int fraction = (int)(time * 100f % 100f);
 
 		// For example, 125.4 seconds shows as 02:05.
 		timeString = string.Format ("{0:00}:{1:00}", minutes, seconds); 
