@@ -1,4 +1,4 @@
-// One short test a job of ../shared/design.md, driven through the start's scenes and frame loop.
+// One short test a job of the game, driven through the start's scenes and frame loop.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
